@@ -2,9 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The build list: each scene's objects, created and wired as the editor's inspector would. Every
-/// scene has a camera at z = -10 looking along z; buttons stand at z = -5, in front of the world,
-/// and each name stands at one place. No art.
+/// The build list: each scene's objects, wired as the inspector would. A camera stands at z = -10,
+/// the buttons at z = -5, in front of the world, each name at one place. No art.
 /// </summary>
 public static class Scenes
 {
@@ -34,22 +33,11 @@ public static class Scenes
         return obj;
     }
 
-    static GameObject Boxed(GameObject obj)
-    {
-        obj.AddComponent<BoxCollider>();
-        return obj;
-    }
+    static GameObject Boxed(GameObject obj) { obj.AddComponent<BoxCollider>(); return obj; }
 
-    static GameObject Button(string name, float x, float y, GameObject parent = null)
-    {
-        return Boxed(Make(name, x, y, -5, parent));
-    }
+    static GameObject Button(string name, float x, float y, GameObject parent = null) { return Boxed(Make(name, x, y, -5, parent)); }
 
-    static GameObject Hidden(GameObject obj)
-    {
-        obj.SetActive(false);
-        return obj;
-    }
+    static GameObject Hidden(GameObject obj) { obj.SetActive(false); return obj; }
 
     static void CreateMainMenu()
     {
@@ -81,7 +69,7 @@ public static class Scenes
 
     static void CreateLevel()
     {
-        // Created before the vehicle, so its Update sees the pause press before the controls hide.
+        // Before the vehicle, so that its Update sees the pause press before the controls hide.
         TimeController time = Make("TimeController").AddComponent<TimeController>();
         GameObject vehicle = Boxed(Make("Vehicle"));
         GamePlayScript play = vehicle.AddComponent<GamePlayScript>();

@@ -7,9 +7,9 @@ public enum MoPubAdPosition { TopLeft }
 public static class MoPubAds
 {
     public const string _bannerAdUnitId = "banner";
-    public const string _interstitialOnGpEndId = "interstitial-on-gameplay-end";
-    public const string _interstitialOnSelectionId = "interstitial-on-selection";
-    public const string _interstitialOnGpExitId = "interstitial-on-gameplay-exit";
+    public const string _interstitialOnGpEndId = "gameplay-end";
+    public const string _interstitialOnSelectionId = "selection";
+    public const string _interstitialOnGpExitId = "gameplay-exit";
 
     public static void initBanner(string adUnitId, MoPubAdPosition position) { Debug.Log("ad: initBanner " + adUnitId + " " + position); }
     public static void showBanner() { Debug.Log("ad: showBanner"); }

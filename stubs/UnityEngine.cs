@@ -1,7 +1,5 @@
-// A stand-in for the Unity engine, not the engine: it holds the members that the game's scripts
-// call, plus what the start (example/) needs to load scenes and run frames. Nothing is drawn and
-// there is no rigid-body physics: colliders are boxes around their object's position, and a ray
-// goes from a screen point straight ahead along z.
+// A stand-in for the Unity engine, not the engine: what the scripts call, and what the start needs
+// to load scenes and run frames. Nothing is drawn; colliders are boxes, and rays go along z.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +18,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new();
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
@@ -48,8 +46,8 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+        public Transform transform => gameObject.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
     }
 
     public class Transform : Component
@@ -76,24 +74,17 @@ namespace UnityEngine
     {
         public Vector3 size = new Vector3(1, 1, 1);
 
-        /// <summary>Whether this box and a box of that centre and size overlap (in x and y alone, without alongZ).</summary>
-        internal bool Overlaps(Vector3 centre, Vector3 otherSize, bool alongZ)
+        /// <summary>Whether this box meets a box of that centre and size (in x and y alone, unless alongZ).</summary>
+        internal bool Overlaps(Vector3 c, Vector3 s, bool alongZ)
         {
-            Vector3 a = transform.position;
-            return Math.Abs(a.x - centre.x) <= (size.x + otherSize.x) / 2 && Math.Abs(a.y - centre.y) <= (size.y + otherSize.y) / 2
-                && (!alongZ || Math.Abs(a.z - centre.z) <= (size.z + otherSize.z) / 2);
+            Vector3 p = transform.position;
+            return Math.Abs(p.x - c.x) <= (size.x + s.x) / 2 && Math.Abs(p.y - c.y) <= (size.y + s.y) / 2 && (!alongZ || Math.Abs(p.z - c.z) <= (size.z + s.z) / 2);
         }
     }
 
-    public class SpriteRenderer : Component
-    {
-        public bool enabled = true;
-    }
+    public class SpriteRenderer : Component { public bool enabled = true; }
 
-    public class TextMesh : Component
-    {
-        public string text = "";
-    }
+    public class TextMesh : Component { public string text = ""; }
 
     public class Camera : Component
     {
@@ -105,54 +96,31 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     /// <summary>A ray from origin straight ahead along z.</summary>
-    public struct Ray
-    {
-        public Vector3 origin;
-    }
+    public struct Ray { public Vector3 origin; }
 
-    public struct RaycastHit
-    {
-        public Collider collider;
-    }
+    public struct RaycastHit { public Collider collider; }
 
-    public class Collision
-    {
-        public GameObject gameObject;
-    }
+    public class Collision { public GameObject gameObject; }
 
     public static class Physics
     {
         /// <summary>The nearest enabled box ahead of the ray's origin that holds its x and y.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit
-            {
-                collider = SceneManager.Colliders().OfType<BoxCollider>()
-                    .Where(c => c.transform.position.z > ray.origin.z && c.Overlaps(ray.origin, new Vector3(0, 0, 0), false))
-                    .OrderBy(c => c.transform.position.z).FirstOrDefault()
-            };
+            hitInfo.collider = SceneManager.Colliders().Where(c => c.transform.position.z > ray.origin.z && c.Overlaps(ray.origin, new Vector3(), false))
+                .OrderBy(c => c.transform.position.z).FirstOrDefault();
             return hitInfo.collider != null;
         }
     }
 
-    public static class Time
-    {
-        public static float timeScale = 1f;
-        public static float deltaTime;
-    }
+    public static class Time { public static float timeScale = 1f, deltaTime; }
 
     public enum KeyCode { None, Escape }
 
@@ -180,11 +148,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) { SceneManager.requested = Array.FindIndex(SceneManager.buildList, s => s.name == name); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
-        public static void Quit()
-        {
-            Debug.Log("Quit");
-            quitting?.Invoke();
-        }
+        public static void Quit() { Debug.Log("Quit"); quitting?.Invoke(); }
     }
 
     public static class Debug
@@ -194,7 +158,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        static readonly Dictionary<string, int> ints = new();
 
         public static int GetInt(string key) { return ints.TryGetValue(key, out int value) ? value : 0; }
         public static void SetInt(string key, int value) { ints[key] = value; }
@@ -203,33 +167,25 @@ namespace UnityEngine
     public class WaitForSeconds
     {
         internal readonly float seconds;
-
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max) { }
-    }
+    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }
 
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        class Wait
-        {
-            public float time;
-            public Action call;
-        }
+        class Wait { public float time; public Action call; }
 
         /// <summary>The scenes in build order: each name with the code that creates its objects.</summary>
         public static (string name, Action create)[] buildList;
         /// <summary>The loaded scene's objects, active or not.</summary>
-        public static readonly List<GameObject> objects = new List<GameObject>();
-        static List<Wait> waits = new List<Wait>();
+        public static readonly List<GameObject> objects = new();
+        static List<Wait> waits = new();
         internal static int? requested;
-        static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static HashSet<(Collider, Collider)> contacts = new();
 
         public static void LoadScene(int sceneBuildIndex)
         {
@@ -240,9 +196,10 @@ namespace UnityEngine.SceneManagement
             buildList[sceneBuildIndex].create();
         }
 
-        internal static IEnumerable<Collider> Colliders()
+        /// <summary>The enabled colliders of active objects.</summary>
+        internal static IEnumerable<BoxCollider> Colliders()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled);
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider>()).Where(c => c.enabled);
         }
 
         internal static void Delay(float time, Action call) { waits.Add(new Wait { time = time, call = call }); }
@@ -256,23 +213,12 @@ namespace UnityEngine.SceneManagement
         /// <summary>Calls a script's method of that name, public or not, where it has one.</summary>
         internal static void Call(MonoBehaviour script, string message, params object[] args)
         {
-            Method(script, message)?.Invoke(script, args);
+            script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, args);
         }
 
-        static MethodInfo Method(MonoBehaviour script, string message)
+        static MonoBehaviour[] Scripts(GameObject target = null)
         {
-            return script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        }
-
-        static void Send(GameObject target, string message, object arg)
-        {
-            foreach (MonoBehaviour script in target.components.OfType<MonoBehaviour>().ToArray())
-                Call(script, message, arg);
-        }
-
-        static bool Handles(GameObject target)
-        {
-            return target.components.OfType<MonoBehaviour>().Any(s => Method(s, "OnTriggerEnter") != null || Method(s, "OnCollisionEnter") != null);
+            return objects.Where(o => target == null ? o.activeInHierarchy : o == target).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
         }
 
         /// <summary>One frame of the player loop: 0.02 s of unscaled time.</summary>
@@ -281,17 +227,19 @@ namespace UnityEngine.SceneManagement
             Time.deltaTime = 0.02f * Time.timeScale;
             if (Time.timeScale > 0)
             {
-                BoxCollider[] boxes = Colliders().OfType<BoxCollider>().ToArray();
-                HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-                foreach (BoxCollider a in boxes.Where(c => Handles(c.gameObject)))
+                // A box that comes to overlap another tells its object's scripts, once per contact.
+                BoxCollider[] boxes = Colliders().ToArray();
+                HashSet<(Collider, Collider)> now = new();
+                foreach (BoxCollider a in boxes)
                     foreach (BoxCollider b in boxes.Where(c => c.gameObject != a.gameObject && a.Overlaps(c.transform.position, c.size, true)))
                         if (now.Add((a, b)) && !contacts.Contains((a, b)) && objects.Contains(b.gameObject))
-                        {
-                            if (a.isTrigger || b.isTrigger)
-                                Send(a.gameObject, "OnTriggerEnter", b);
-                            else
-                                Send(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
-                        }
+                            foreach (MonoBehaviour script in Scripts(a.gameObject))
+                            {
+                                if (a.isTrigger || b.isTrigger)
+                                    Call(script, "OnTriggerEnter", b);
+                                else
+                                    Call(script, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                            }
                 contacts = now;
             }
             MonoBehaviour[] fresh = Scripts().Where(s => !s.started).ToArray();
@@ -316,11 +264,6 @@ namespace UnityEngine.SceneManagement
                 requested = null;
                 LoadScene(index);
             }
-        }
-
-        static MonoBehaviour[] Scripts()
-        {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
         }
     }
 }
