@@ -131,6 +131,7 @@ public class GamePlayScript : MonoBehaviour
                     MoPubAds.hideBanner();
                     this.PauseDialog.SetActive(false);
                     Time.timeScale = 1f;
+                    TimeController.isGamePaused = false;
                     this.ControlsShow();
                     Rotation.stopsteer = true;
                     Debug.Log("Resume Button");
