@@ -216,9 +216,9 @@ namespace UnityEngine.SceneManagement
             script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, args);
         }
 
-        static MonoBehaviour[] Scripts(GameObject target = null)
+        static MonoBehaviour[] Scripts()
         {
-            return objects.Where(o => target == null ? o.activeInHierarchy : o == target).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
         }
 
         /// <summary>One frame of the player loop: 0.02 s of unscaled time.</summary>
@@ -233,7 +233,7 @@ namespace UnityEngine.SceneManagement
                 foreach (BoxCollider a in boxes)
                     foreach (BoxCollider b in boxes.Where(c => c.gameObject != a.gameObject && a.Overlaps(c.transform.position, c.size, true)))
                         if (now.Add((a, b)) && !contacts.Contains((a, b)) && objects.Contains(b.gameObject))
-                            foreach (MonoBehaviour script in Scripts(a.gameObject))
+                            foreach (MonoBehaviour script in a.gameObject.components.OfType<MonoBehaviour>())
                             {
                                 if (a.isTrigger || b.isTrigger)
                                     Call(script, "OnTriggerEnter", b);
