@@ -147,9 +147,9 @@ public class GamePlayScript : MonoBehaviour
                 {
                     MoPubAds.showAd(MoPubAds._interstitialOnGpEndId);
                     Application.LoadLevel(Application.loadedLevel + 1);
-                    // Each Next press opens one more level. Level selection enables every index up
-                    // to this count.
-                    PlayerPrefs.SetInt("OpenLevels", (PlayerPrefs.GetInt("OpenLevels") + 1));
+                    // Next opens the level after the one finished (Level1 is build index 2), unless
+                    // it is open already. Level selection enables every index up to this count.
+                    PlayerPrefs.SetInt("OpenLevels", System.Math.Max(PlayerPrefs.GetInt("OpenLevels"), Application.loadedLevel - 1));
                     Debug.Log("Next Button");
                 }
 
