@@ -105,10 +105,10 @@ public class GamePlayScript : MonoBehaviour
                     // Lifts the vehicle 1 unit straight up and keeps x and z.
                     gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 1, transform.position.z);
                     // Turning the collider off stops a held press from lifting the vehicle again
-                    // on every frame. DisableReset turns it back on 2 s later, and that delay is
+                    // on every frame. EnableReset turns it back on 2 s later, and that delay is
                     // scaled time, so it stalls while paused.
                     resetButton.GetComponent<BoxCollider>().enabled = false;
-                    this.Invoke("DisableReset", 2f);
+                    this.Invoke("EnableReset", 2f);
                     Debug.Log("Reset Button");
                 }
 
@@ -163,7 +163,7 @@ public class GamePlayScript : MonoBehaviour
         }
     }
 
-    private void DisableReset()
+    private void EnableReset()
     {
         resetButton.GetComponent<BoxCollider>().enabled = true;
     }
