@@ -6,13 +6,13 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // One class, so the tests run one at a time: the scripts and the engine keep state in statics.
-public class JobTests
+public class GameTests
 {
     const string EndAd = "showAd gameplay-end";
     static readonly string[] AllRings = Enumerable.Repeat("drive pPipe2", 5).ToArray();
     readonly StringWriter log = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(log);
         SceneManager.buildList = Scenes.buildList;
